@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.Remoting.Channels;
 using Microsoft.Win32;
 using Xunit;
@@ -101,6 +103,23 @@ namespace HealthDisplay.Tests
             Assert.Equal(HealthDisplayMode.Mnemonic, client.DisplayMode);
             Assert.Equal(LEDState.Off, client.GetDrivePrimaryLEDState(0));
             Assert.Equal(LEDState.Off, client.GetDriveSecondaryLEDState(0));
+        }
+
+        [Fact]
+        public void Start_ReportsNotReadyWhileTheServerPortIsTaken()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Any, 8086);
+            listener.Start();
+            try
+            {
+                Assert.False(this.manager.Start());
+                Assert.False(this.manager.Ready);
+                this.manager.Stop();
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
 
         [Fact]

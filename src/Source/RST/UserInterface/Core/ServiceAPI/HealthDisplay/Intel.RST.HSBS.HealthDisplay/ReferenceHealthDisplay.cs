@@ -42,6 +42,10 @@ namespace Intel.RST.HSBS.HealthDisplay
         // remoting channel object used in server communication
         private System.Runtime.Remoting.Channels.Tcp.TcpChannel remotingChannel;
 
+        // the server type stays registered with .Net Remoting for the life of the process,
+        // so a connect after a disconnect registers the channel only
+        private static bool serverTypeRegistered = false;
+
         #endregion variable definitions
 
 
@@ -98,7 +102,10 @@ namespace Intel.RST.HSBS.HealthDisplay
         //
         public void Disconnect()
         {
-            this.CleanupRemoting();
+            if (this.isConnected)
+            {
+                this.CleanupRemoting();
+            }
             this.isConnected = false;
         }    //  end of Disconnect() function
 
@@ -249,14 +256,19 @@ namespace Intel.RST.HSBS.HealthDisplay
                 serverProvider.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
 		        remotingChannel = new TcpChannel(channelProperties, null, serverProvider);
    		        ChannelServices.RegisterChannel(remotingChannel, false);
-                RemotingConfiguration.RegisterWellKnownServiceType(
-                                  typeof(HealthDisplayServer), 
-                                  Definitions.ObjectURI, 
-                                  WellKnownObjectMode.Singleton);
+                if (!serverTypeRegistered)
+                {
+                    RemotingConfiguration.RegisterWellKnownServiceType(
+                                      typeof(HealthDisplayServer), 
+                                      Definitions.ObjectURI, 
+                                      WellKnownObjectMode.Singleton);
+                    serverTypeRegistered = true;
+                }
             }
             catch (Exception ex)
             {
                 EventLogger.Instance.LogException(ex, 200);
+                throw;
             }
 	        
     
