@@ -129,7 +129,7 @@ namespace Intel.RST.HSBS.HealthDisplay
         {
             if (DriveID >= Definitions.MAXIMUM_NUMBER_OF_DRIVES)
             {
-                return (char)64;
+                return '@';
             }
             return driveHealthMnemonic[DriveID];
         }
