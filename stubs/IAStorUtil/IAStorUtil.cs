@@ -17,15 +17,14 @@ namespace IAStorUtil
         IAStorStatusOnlineSpare,
         IAStorStatusFailedSpare,
         IAStorStatusDriveLocked,
-        IAStorbSmartEvent,
-        IAStorStatusUsageDegradedSpare
+        IAStorbSmartEvent
     }
 
     // physical disk usage reported by the RAID driver
     public enum RawDiskUsage
     {
         IAStorUsageUnknown,
-        IAStorUsageDegradedSpare = (int)RawDiskState.IAStorStatusUsageDegradedSpare
+        IAStorUsageDegradedSpare
     }
 
     // RAID volume states reported by the RAID driver

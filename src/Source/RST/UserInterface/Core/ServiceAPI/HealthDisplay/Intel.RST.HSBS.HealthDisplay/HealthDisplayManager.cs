@@ -284,7 +284,7 @@ namespace Intel.RST.HSBS.HealthDisplay
                             // no port objecft means this disk is no RAID member
                             continue;
                         }
-                        if ((IAStorUtil.RawDiskUsage)(IAStorUtil.RawDiskState.IAStorStatusUsageDegradedSpare) == disk.Usage)
+                        if (IAStorUtil.RawDiskUsage.IAStorUsageDegradedSpare == disk.Usage)
                         {
                             this.currentDiskHealthState[diskPort.ScsiPort] = DiskHealthState.WhitelistFail;
                             continue;
